@@ -26,7 +26,7 @@ using System.Runtime.Remoting;
             try{
                 // This needs the fully qualified type name and a public parameterless constructor
                 // in the updater assembly.
-                ObjectHandle handle = Activator.CreateInstanceFrom(gtlupterAssemblyName, gtlupterNameSpace);
+                ObjectHandle handle = Activator.CreateInstanceFrom(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, gtlupterAssemblyName), gtlupterNameSpace);
                 object gtlupterObject = handle.Unwrap();
                 MethodInfo mif = gtlupterObject.GetType().GetMethod(getMainSystemVersion_MethodName);
                 // Both reflected methods are invoked with a null target, so they must be static;

@@ -4,6 +4,7 @@ t=$(mktemp -d); cp bin/*.exe bin/*.dll $t; pass=0; fail=0
 run(){ out=$(cd $t && mono Example.exe 2>&1); }
 check(){ if echo "$out" | grep -q "$2"; then pass=$((pass+1)); else fail=$((fail+1)); echo "FAIL $1: $out"; fi; }
 run; check "no Patch folder" "Up to date"
+out=$(mono $t/Example.exe 2>&1); check "started from another folder" "Up to date"
 mkdir -p $t/Patch/notes $t/Patch/1.0.0.1 $t/Patch/1.0.0.10 $t/Patch/1.0.0.2
 cp bin/Example.exe $t/Patch/1.0.0.1
 echo 10 > $t/Patch/1.0.0.10/notes.txt
