@@ -9,7 +9,7 @@ using System.Runtime.Remoting;
 
         internal static readonly string patcherFolder = "patch";
         internal static readonly string gtlupterAssemblyName = "QuaraLor.exe";
-        internal static readonly string gtlupterNameSpace = "SolvoRio.Utility.LiveUpate.GTLUtility";
+        internal static readonly string gtlupterTypeName = "SolvoRio.Utility.LiveUpate.GTLUtility";
         internal static readonly string getMainSystemVersion_MethodName = "getMainSystemVersion";
         internal static readonly string findNextVersionDirectory_MethodName = "findNextVersionDirectory";
 
@@ -26,7 +26,7 @@ using System.Runtime.Remoting;
             try{
                 // This needs the fully qualified type name and a public parameterless constructor
                 // in the updater assembly.
-                ObjectHandle handle = Activator.CreateInstanceFrom(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, gtlupterAssemblyName), gtlupterNameSpace);
+                ObjectHandle handle = Activator.CreateInstanceFrom(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, gtlupterAssemblyName), gtlupterTypeName);
                 object gtlupterObject = handle.Unwrap();
                 MethodInfo mif = gtlupterObject.GetType().GetMethod(getMainSystemVersion_MethodName);
                 // Both reflected methods are invoked with a null target, so they must be static;
