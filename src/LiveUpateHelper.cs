@@ -20,7 +20,7 @@ using System.Runtime.Remoting;
 
         private static bool checkNewPatch(string PatcherPath, string gtlAssemblyName){
 
-            string nextFile = string.Empty;
+            string nextDirectory = string.Empty;
 
 
             try{
@@ -35,7 +35,7 @@ using System.Runtime.Remoting;
                 Console.WriteLine("{0} {1}", PatcherPath, info.FileVersion);
 
                 MethodInfo mi = gtlupterObject.GetType().GetMethod(findNextVersionDirectory_MethodName);
-                nextFile = (string)mi.Invoke(null, new object[]{info, PatcherPath, gtlAssemblyName});
+                nextDirectory = (string)mi.Invoke(null, new object[]{info, PatcherPath, gtlAssemblyName});
             }catch(Exception e){
                 Console.WriteLine(e.Message);
                 // Any load or reflection failure reaches the caller as an exception, never as a
@@ -44,7 +44,7 @@ using System.Runtime.Remoting;
             }
 
             // A patch counts as found only when the updater returns a non-empty directory name.
-            return !nextFile.Equals(string.Empty);
+            return !nextDirectory.Equals(string.Empty);
         }
 
         public static void StartUpdateProcess(){
